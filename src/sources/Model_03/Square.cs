@@ -1,0 +1,79 @@
+namespace Eldanor
+{
+	/// <summary>
+	/// Class for square approximation
+	/// </summary>
+	public partial class Square : Function
+	{
+		// Approximation power
+		protected int power;
+		// Weight function
+		protected Function weight;
+		// "a" coefficients of function view: y(x) = a0*x^0 + ... + an*x^n
+		protected float[] a;
+		// Coordinates, that should be approximated
+		protected float[] x;
+		protected float[] y;
+
+		public Square(Function weight, int power, float[] x, float[] y)
+			: base(null)
+		{
+			this.weight = weight;
+			this.power = power;
+			this.x = x;
+			this.y = y;
+
+			Find();
+		}
+
+		// Finds optimal "a" coefficients
+		private void Find()
+		{
+			// In order to find "a" coefficients we need to solve a power Gauss problem
+			// Creating matrix for this
+			double[,] cf = new double[power + 1, power + 1];
+			// Making its coefficients
+			FillCoef(cf);
+			
+			// Creating column for the problem
+			double[] ds = new double[power + 1];
+			FillYs(ds);
+
+			// Solving
+			Gauss g = new Gauss(cf, ds);
+			// Copying solution to the field
+			a = ToFloat( g.Find() );
+		}
+
+		// Changing the function to match the "function of degree n" view
+		// (eg y(x) = a0*x^0 + ... + an*x^n)
+		public override float this[float x]
+		{
+			get
+			{
+				float res = 0;
+				// Basically, evaluating each "xn" term and multplying by "an"
+				float currX = 1;
+				for (int i = 0; i < power + 1; i++)
+				{
+					res += a[i] * currX;
+					currX *= x;
+				}
+
+				return res;
+			}
+		}
+
+		// All the work is carried out in double,
+		// but as function only accepts float, then conversion is needed
+		private float[] ToFloat(double[] ds)
+		{
+			float[] res = new float[ds.Length];
+			for (int i = 0; i < res.Length; i++)
+			{
+				res[i] = (float)ds[i];
+			}
+			return res;
+		}
+	}
+}
