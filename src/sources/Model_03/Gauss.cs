@@ -41,5 +41,41 @@ namespace Eldanor
 
 			return res;
 		}
+
+		// Forward pass: zeros under the diagonal, pivot is the largest |coef[i, k]| in column k
+		private void UpperTriangle()
+		{
+			int n = y.Length;
+			for (int k = 0; k < n; k++)
+			{
+				// Choosing the pivot row and swapping it with row k
+				int max = k;
+				for (int i = k + 1; i < n; i++)
+				{
+					if (Math.Abs(coef[i, k]) > Math.Abs(coef[max, k]))
+						max = i;
+				}
+				for (int j = 0; j < n; j++)
+				{
+					double buf = coef[k, j];
+					coef[k, j] = coef[max, j];
+					coef[max, j] = buf;
+				}
+				double bufY = y[k];
+				y[k] = y[max];
+				y[max] = bufY;
+
+				// Subtracting row k from the rows below it
+				for (int i = k + 1; i < n; i++)
+				{
+					double mul = coef[i, k] / coef[k, k];
+					for (int j = k; j < n; j++)
+					{
+						coef[i, j] -= mul * coef[k, j];
+					}
+					y[i] -= mul * y[k];
+				}
+			}
+		}
 	}
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace Eldanor
 {
 	/// <summary>
@@ -74,6 +76,37 @@ namespace Eldanor
 				res[i] = (float)ds[i];
 			}
 			return res;
+		}
+
+		// Fills the matrix of normal equations: cf[k, m] = sum of w(xi) * xi^(k+m)
+		private void FillCoef(double[,] cf)
+		{
+			for (int k = 0; k < power + 1; k++)
+			{
+				for (int m = 0; m < power + 1; m++)
+				{
+					double sum = 0;
+					for (int i = 0; i < x.Length; i++)
+					{
+						sum += weight[x[i]] * Math.Pow(x[i], k + m);
+					}
+					cf[k, m] = sum;
+				}
+			}
+		}
+
+		// Fills the column of normal equations: ds[k] = sum of w(xi) * yi * xi^k
+		private void FillYs(double[] ds)
+		{
+			for (int k = 0; k < power + 1; k++)
+			{
+				double sum = 0;
+				for (int i = 0; i < x.Length; i++)
+				{
+					sum += weight[x[i]] * y[i] * Math.Pow(x[i], k);
+				}
+				ds[k] = sum;
+			}
 		}
 	}
 }

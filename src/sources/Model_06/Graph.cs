@@ -51,8 +51,8 @@ namespace Eldanor
 			int height = bmp.Height - offTop - offDown;
 			float xwidth = end - beg;
 			float yheight = top - down;
-			gr.TranslateTransform(-beg, -down);
 			gr.ScaleTransform(width / xwidth, height / yheight);
+			gr.TranslateTransform(-beg, -down);
 
 			// Evaluating function at x
 			PointF[] points = new PointF[numOfLines + 1];
@@ -92,8 +92,8 @@ namespace Eldanor
 			int h = bmp.Height - offTop - offDown;
 			float xwidth = end - beg;
 			float yheight = top - down;
-			gr.TranslateTransform(-beg, -down);
 			gr.ScaleTransform(w / xwidth, h / yheight);
+			gr.TranslateTransform(-beg, -down);
 
 			// Width of a mark in our "modified" coordinate system
 			float dlin = markLength * xwidth / w;
