@@ -32,13 +32,14 @@ namespace Model_03.Tests
 		private static bool Blue(Color c) { return c.B > 150 && c.R < 80 && c.G < 80; }
 		private static bool Green(Color c) { return c.G > 90 && c.R < 60 && c.B < 60; }
 
-		// Types a value into a field and leaves it for another one
-		private static void Enter(FormMain form, string name, string text)
+		// Types a value into a field and, unless told not to, leaves it for another one
+		private static void Enter(FormMain form, string name, string text, bool leave = true)
 		{
 			TextBox txt = Find<TextBox>(form, name);
 			form.ActiveControl = txt;
 			txt.Text = text;
-			form.ActiveControl = Find<TextBox>(form, name == "txtNum" ? "txtPow" : "txtNum");
+			if (leave)
+				form.ActiveControl = Find<TextBox>(form, name == "txtNum" ? "txtPow" : "txtNum");
 		}
 
 		private static Image Approximate(FormMain form)
@@ -81,10 +82,12 @@ namespace Model_03.Tests
 				Approximate(form);
 				Bitmap last = new Bitmap(Approximate(form));
 				// Each stored value changes the next plot
-				string[,] fields = { { "txtPow", "1" }, { "txtBeg", "1" }, { "txtEnd", "4" }, { "txtNum", "3" } };
-				for (int f = 0; f < fields.GetLength(0); f++)
+				string[,] fields = { { "txtPow", "1" }, { "txtBeg", "1" }, { "txtEnd", "4" }, { "txtNum", "3" }, { "txtPow", "2" } };
+				int count = fields.GetLength(0);
+				for (int f = 0; f < count; f++)
 				{
-					Enter(form, fields[f, 0], fields[f, 1]);
+					// The last value is taken by Enter (the accept button btnExe) while its field keeps the focus
+					Enter(form, fields[f, 0], fields[f, 1], f < count - 1);
 					Bitmap next = new Bitmap(Approximate(form));
 					int differ = 0;
 					for (int x = 0; x < next.Width; x++)

@@ -334,6 +334,8 @@ namespace Model_03
 		// Approximation
 		private void btnExe_Click(object sender, EventArgs e)
 		{
+			// Leaving the edited field, so that its value is stored (Enter keeps the focus in it)
+			btnExe.Focus();
 			// Hiding the FormGraph
 			if (frmGraph.Visible)
 				frmGraph.Hide();
