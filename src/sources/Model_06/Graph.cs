@@ -41,8 +41,8 @@ namespace Eldanor
 		{
 			GraphicsContainer fore = gr.BeginContainer();
 
-			// Translating to the (20, height - 20) origin
-			gr.TranslateTransform(20, bmp.Height - 20);
+			// Translating to the (offLeft, height - offDown) origin
+			gr.TranslateTransform(offLeft, bmp.Height - offDown);
 			// Reversing Y axis to an overall view (Y is greater at the top)
 			gr.ScaleTransform(1, -1);
 
@@ -82,8 +82,8 @@ namespace Eldanor
 		{
 			GraphicsContainer fore = gr.BeginContainer();
 
-			// Translating to the (20, height - 20) origin
-			gr.TranslateTransform(20, bmp.Height - 20);
+			// Translating to the (offLeft, height - offDown) origin
+			gr.TranslateTransform(offLeft, bmp.Height - offDown);
 			// Reversing Y axis to an overall view (Y is greater at the top)
 			gr.ScaleTransform(1, -1);
 
