@@ -66,11 +66,11 @@ namespace Eldanor
 			}
 
 			// Setting pen to draw function
-			Pen sreda = new Pen(color, xwidth / width);
+			Pen pen = new Pen(color, xwidth / width);
 			gr.SmoothingMode = SmoothingMode.AntiAlias;
 			
 			// Drawing function
-			gr.DrawCurve(sreda, points);
+			gr.DrawCurve(pen, points);
 
 			// Restoring previous graphics state
 			gr.EndContainer(fore);
@@ -96,9 +96,9 @@ namespace Eldanor
 			gr.TranslateTransform(-beg, -down);
 
 			// Width of a mark in our "modified" coordinate system
-			float dlin = markLength * xwidth / w;
+			float markWidth = markLength * xwidth / w;
 			// Height is needed as well
-			float dlon = markLength * yheight / h;
+			float markHeight = markLength * yheight / h;
 
 			// We know nothing of the origin, but we need to draw axis anyway
 			// So x points are between begin and end
@@ -138,16 +138,16 @@ namespace Eldanor
 			for (int i = 0; i < xscale; i++)
 			{
 				p = vx[i];
-				p.X -= 2.5f * dlin;
-				p.Y = -p.Y + dlon;
+				p.X -= 2.5f * markWidth;
+				p.Y = -p.Y + markHeight;
 				gr.DrawString(vx[i].X.ToString("f2"), font, brush, p);
 			}
 			// Writing y labels
 			for (int i = 1; i < yscale; i++)
 			{
 				p = vy[i];
-				p.X -= 2.5f * dlin;
-				p.Y = -p.Y - 3.5f * dlon;
+				p.X -= 2.5f * markWidth;
+				p.Y = -p.Y - 3.5f * markHeight;
 				gr.DrawString(vy[i].Y.ToString("f2"), font, brush, p);
 			}
 
@@ -156,12 +156,12 @@ namespace Eldanor
 			// Drawing "dashes" next to x labels
 			for (int i = 0; i < xscale; i++)
 			{
-				gr.DrawLine(pen, vx[i].X, vx[i].Y, vx[i].X, vx[i].Y - dlon);
+				gr.DrawLine(pen, vx[i].X, vx[i].Y, vx[i].X, vx[i].Y - markHeight);
 			}
 			// Drawing "dashes" next to y labels
 			for (int i = 0; i < yscale; i++)
 			{
-				gr.DrawLine(pen, vy[i].X, vy[i].Y, vy[i].X - dlin, vy[i].Y);
+				gr.DrawLine(pen, vy[i].X, vy[i].Y, vy[i].X - markWidth, vy[i].Y);
 			}
 			// Drawing two lines which are Ox and Oy
 			gr.DrawLine(pen, beg, down, end, down);
