@@ -301,9 +301,8 @@ namespace Model_03
 			float res = 1;
 			for (int i = 0; i < p; i++)
 				res *= x;
-			float res2 = (e1 - e0) * res + e0;
 
-			return res2;
+			return (e1 - e0) * res + e0;
 		}
 
 		// Function to be approximated

@@ -31,12 +31,12 @@ namespace Eldanor
 			// Solving triangle SLAU
 			for (int i = n - 1; i >= 0; i--)
 			{
-				double res2 = y[i];
+				double sum = y[i];
 				for (int j = i + 1; j < n; j++)
 				{
-					res2 -= res[j] * coef[i, j];
+					sum -= res[j] * coef[i, j];
 				}
-				res[i] = res2 / coef[i, i];
+				res[i] = sum / coef[i, i];
 			}
 
 			return res;
