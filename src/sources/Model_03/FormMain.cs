@@ -376,24 +376,24 @@ namespace Model_03
 		/// Attempts to convert text in textbox to float
 		/// </summary>
 		/// <param name="sender">Must be TextBox. Otherwise returns false</param>
-		/// <param name="dbl">Result</param>
+		/// <param name="flt">Result</param>
 		/// <returns>Success of conversion</returns>
-		private bool ToDouble(object sender, ref float dbl)
+		private bool ToFloat(object sender, ref float flt)
 		{
 			TextBox txtBox = sender as TextBox;
 			if (txtBox == null)
 				return false;
 			
 			bool res = true;
-			float bufDouble = dbl;
+			float bufFloat = flt;
 			try
 			{
 				string str = txtBox.Text;
-				dbl = Convert.ToSingle(str);
+				flt = Convert.ToSingle(str);
 			}
 			catch (Exception ex)
 			{
-				dbl = bufDouble;
+				flt = bufFloat;
 				MessageBox.Show("Ошибка преобразования вещественного числа: "
 					+ ex.Message, "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				res = false;
@@ -437,23 +437,23 @@ namespace Model_03
 		// Attemt to change "beg"
 		private void txtBeg_Leave(object sender, EventArgs e)
 		{
-			ToDouble(sender, ref beg);
+			ToFloat(sender, ref beg);
 		}
 		// Attemt to change "end"
 		private void txtEnd_Leave(object sender, EventArgs e)
 		{
-			ToDouble(sender, ref end);
+			ToFloat(sender, ref end);
 		}
 		// Attemt to change e0, redraw weight function
 		private void txtE0_Leave(object sender, EventArgs e)
 		{
-			if (ToDouble(sender, ref e0))
+			if (ToFloat(sender, ref e0))
 				RedrawWeightFunction();
 		}
 		// Attemt to change e1, redraw weight function
 		private void txtE1_Leave(object sender, EventArgs e)
 		{
-			if (ToDouble(sender, ref e1))
+			if (ToFloat(sender, ref e1))
 				RedrawWeightFunction();
 		}
 		// Attemt to change "num"
