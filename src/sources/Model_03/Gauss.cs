@@ -2,7 +2,7 @@ using System;
 
 namespace Eldanor
 {
-	public partial class Gauss
+	public class Gauss
 	{
 		private double[,] coef;
 		private double[] y;

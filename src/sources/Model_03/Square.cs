@@ -5,7 +5,7 @@ namespace Eldanor
 	/// <summary>
 	/// Class for square approximation
 	/// </summary>
-	public partial class Square : Function
+	public class Square : Function
 	{
 		// Approximation power
 		protected int power;
